@@ -301,6 +301,9 @@ namespace FenleRix.Views
             : this()
         {
             CoreWindow = parent;
+            DeviceGlobalsControl.SetCoreUI(DeviceGlobalsCtl, parent);
+            SoftwareInfoControl.SetCoreUI(SoftwareInfoCtl, parent);
+            SoftwareInfoControl.SetDeviceUI(SoftwareInfoCtl, this);
             MainWindow.LoadDeviceModelDelegate loadModel = new MainWindow.LoadDeviceModelDelegate(LoadDeviceModelAsync);
             loadModel.BeginInvoke(parent.Actual, devId, null, null);
             LoadVideo();
@@ -522,7 +525,7 @@ namespace FenleRix.Views
         private void LoadVideoAsync(MainWindow parent, ushort devId)
         {
             double osVersion = OsVersionHelper.getDoubleOsVersion();
-            string folder = string.Format("{0}\\devices\\{1:x}", Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.CommonAppData), DEVICE_ID);
+            string folder = string.Format("{0}\\devices\\{1:x}", Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.AppSystemSettings), DEVICE_ID);
             string modelName = string.Format(osVersion >= 8d ? "{0:x}_Win8_Video" : "{0:x}_Win7_Video", DEVICE_ID);
             FenleRix.Models.Device.VideoInfo.VideoInfo videoInfo = ModelFactory<FenleRix.Models.Device.VideoInfo.VideoInfo>.CreateModel(modelName, new string[] { folder });
             parent.Actual.Dispatcher.BeginInvoke(new MainWindow.LoadVideoCompletedDelegate(parent.Actual.LoadVideoCompleted), DispatcherPriority.Normal, videoInfo, devId);
@@ -532,7 +535,7 @@ namespace FenleRix.Views
         {
             double osVersion = OsVersionHelper.getDoubleOsVersion();
             StringBuilder videoPath = new StringBuilder();
-            videoPath.Append(Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.CommonAppData));
+            videoPath.Append(Calbelia.SpecialFolder.GetFolderPath(Calbelia.SpecialFolder.SpecialFolderId.AppSystemSettings));
             videoPath.Append(string.Format("\\devices\\{0:x}\\{0:x}_", DEVICE_ID));
             videoPath.Append(osVersion >= 8d ? "Win8.wmv" : "Win7.wmv");
             _isVideoLoading = false;
@@ -657,7 +660,7 @@ namespace FenleRix.Views
         {
             if (ModalTypes.InteractiveUpdates == type && UpdateTypes.Manual == _curUpdateType)
             {
-                if (button == ButtonTypes.Yes)
+                if (button == ButtonTypes.Continue)
                 {
                     TaihoCore.SendInstallPendingUpdates();
                     return;
@@ -1075,24 +1078,24 @@ namespace FenleRix.Views
             {
                 switch (e.Result)
                 {
-                    case SoftwareUpdateResult.UpdateDownloaded:
+                    case SoftwareUpdateResult.DownloadSuccess:
                         LoadVideo();
                         _isVideoUpdating = false;
                         break;
-                    case SoftwareUpdateResult.Error:
-                    case SoftwareUpdateResult.NoUpdates:
-                    case SoftwareUpdateResult.DownloadFailed:
+                    case SoftwareUpdateResult.InstallFailure:
+                    case SoftwareUpdateResult.NoUpdateAvailable:
+                    case SoftwareUpdateResult.DownloadFailure:
                         _isVideoUpdating = false;
                         if (!e.AutomaticCheck && UpdateTypes.Video == _curUpdateType)
                         {
-                            ShowModal(ModalTypes.Message, TryFindResource("Video:VideoFailDialog") as string);
+                            ShowModal(ModalTypes.GenericMessage, TryFindResource("Video:VideoFailDialog") as string);
                         }
                         break;
                     case SoftwareUpdateResult.NoInternetConnection:
                         _isVideoUpdating = false;
                         if (!e.AutomaticCheck && UpdateTypes.Video == _curUpdateType)
                         {
-                            ShowModal(ModalTypes.Message, TryFindResource("UpdateStatus:NoInternetConnection") as string);
+                            ShowModal(ModalTypes.GenericMessage, TryFindResource("UpdateStatus:NoInternetConnection") as string);
                         }
                         break;
                 }
@@ -1103,11 +1106,11 @@ namespace FenleRix.Views
             }
             else if (UpdateTypes.Manual == _curUpdateType)
             {
-                if (e.SwId != SoftwareId.Firmware && e.SwId != SoftwareId.Unifying && e.Result == SoftwareUpdateResult.UpdatesAvailable)
+                if (e.SwId != SoftwareId.DeviceFirmware && e.SwId != SoftwareId.Unifying && e.Result == SoftwareUpdateResult.ReadyForInstallation)
                 {
                     ShowModal(ModalTypes.InteractiveUpdates, TryFindResource("Modal:InteractiveUpdates") as string);
                 }
-                string brushKey = SoftwareUpdateResult.NoUpdates == e.Result || SoftwareUpdateResult.DownloadFailed == e.Result
+                string brushKey = SoftwareUpdateResult.NoUpdateAvailable == e.Result || SoftwareUpdateResult.DownloadFailure == e.Result
                     ? "TaihoMediumFontBrush"
                     : "TealHighlightBrush";
                 SoftwareInfoCtl.UpdateStatusForeground = TryFindResource(brushKey) as SolidColorBrush;
@@ -1115,13 +1118,13 @@ namespace FenleRix.Views
                 {
                     SoftwareInfoCtl.UpdateStatusText = TryFindResource("UpdateStatus:" + e.Result.ToString()) as string;
                 }
-                if (SoftwareUpdateResult.InstallCompleted == e.Result)
+                if (SoftwareUpdateResult.InstallSuccess == e.Result)
                 {
                     SoftwareInfoCtl.UpdateStatusForeground = TryFindResource("TealHighlightBrush") as SolidColorBrush;
                     SoftwareInfoCtl.UpdateStatusText = TryFindResource("UpdateStatus:InstallSuccess") as string;
                     return;
                 }
-                if (SoftwareUpdateResult.UpdatesAvailable == e.Result)
+                if (SoftwareUpdateResult.ReadyForInstallation == e.Result)
                 {
                     SoftwareInfoCtl.UpdateStatusText = string.Empty;
                 }

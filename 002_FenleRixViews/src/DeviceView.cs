@@ -19,7 +19,6 @@ namespace FenleRix.Views
 	using FenleRix.IPC;
 	using FenleRix.IPC.Message;
 	using FenleRix.IPC.Message.CheckSoftwareUpdate;
-	using FenleRix.IPC.Message.ModalWindow;
 	using FenleRix.Models;
 	using FenleRix.Models.Common.StringDictionary;
 	using FenleRix.Models.Device;
@@ -257,6 +256,13 @@ namespace FenleRix.Views
 			_mwParent = parent;
 			_deviceId = devId;
 			_viewModel = new DeviceViewModel(_deviceId);
+			DeviceName.Text = _viewModel.DeviceName;
+			DeviceGlobalsControl.SetCoreUI(DeviceGlobalsCtl, parent);
+			SoftwareInfoControl.SetCoreUI(SoftwareInfoCtl, parent);
+			SoftwareInfoControl.SetDeviceUI(SoftwareInfoCtl, this);
+			// The model is in; MainWindow keeps this view as the device's instance once this
+			// constructor returns, so the load is reported after that.
+			this.Dispatcher.BeginInvoke(new Action(() => _mwParent.DeviceFullLoadComplete(_deviceId)));
 		}
 
 		private void DeviceView_Loaded(object sender, RoutedEventArgs e)
@@ -404,13 +410,13 @@ namespace FenleRix.Views
 			DeviceTabControl.IsEnabled = true;
 			if (ModalTypes.InteractiveUpdates == type && UpdateTypes.Manual == _curUpdateType)
 			{
-				if (button == ButtonTypes.Ok)
+				if (button == ButtonTypes.Continue)
 				{
 					TaihoCore.SendInstallPendingUpdates();
 				}
 				else
 				{
-					_curUpdateType = UpdateTypes.Passive;
+					_curUpdateType = UpdateTypes.None;
 				}
 			}
 		}
@@ -678,12 +684,12 @@ namespace FenleRix.Views
 		{
 			if (UpdateTypes.Manual == _curUpdateType)
 			{
-				if (e.SwId != SoftwareId.CoreUpdate && e.SwId != SoftwareId.SoftwareCenter && SoftwareUpdateResult.UpdateNotAvail == e.Result)
+				if (e.SwId != SoftwareId.DeviceFirmware && e.SwId != SoftwareId.Unifying && SoftwareUpdateResult.ReadyForInstallation == e.Result)
 				{
 					ShowModal(ModalTypes.InteractiveUpdates, this.TryFindResource("Modal:InteractiveUpdates") as string);
 				}
 
-				var brushName = (SoftwareUpdateResult.NotForMachine == e.Result) || (SoftwareUpdateResult.Failed == e.Result) ? "TaihoMediumFontBrush" : "TealHighlightBrush";
+				var brushName = (SoftwareUpdateResult.NoUpdateAvailable == e.Result) || (SoftwareUpdateResult.DownloadFailure == e.Result) ? "TaihoMediumFontBrush" : "TealHighlightBrush";
 				SoftwareInfoCtl.UpdateStatusForeground = this.TryFindResource(brushName) as SolidColorBrush;
 				SoftwareInfoCtl.UpdateStatusText = this.TryFindResource("UpdateStatus:" + e.Result.ToString()) as string;
 			}

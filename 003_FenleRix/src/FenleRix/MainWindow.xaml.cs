@@ -28,6 +28,7 @@ using FenleRix.Models.Common.StringDictionary;
 using FenleRix.Controls;
 using FenleRix.IPC;
 using FenleRix.IPC.Message;
+using CheckSoftwareUpdate = FenleRix.IPC.Message.CheckSoftwareUpdate;
 
 namespace FenleRix
 {

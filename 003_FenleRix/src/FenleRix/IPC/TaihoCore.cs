@@ -4,6 +4,7 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using FenleRix.IPC.Message;
+using CheckSoftwareUpdate = FenleRix.IPC.Message.CheckSoftwareUpdate;
 using FenleRix.IPC.Types;
 using Calbelia;
 

@@ -97,10 +97,10 @@ namespace FenleRix.Util
 			}
 			if (task.TaskParameters.Configure != null && task.TaskParameters.Configure.Value)
 			{
-				ConfigurableOption = task.TaskClass.Equals("virtualkey") ? ConfigurableOptions.VirtualKey :
-					task.TaskClass.Equals("folderlauncher") ? ConfigurableOptions.FolderLauncher :
-					task.TaskClass.Equals("filelauncher") ? ConfigurableOptions.FileLauncher :
-					task.TaskClass.Equals("openwebpage") ? ConfigurableOptions.OpenWebPage : ConfigurableOptions.None;
+				ConfigurableOption = task.TaskClass.Equals("virtualkey") ? ConfigurableOptions.KeySelect :
+					task.TaskClass.Equals("folderlauncher") ? ConfigurableOptions.FolderLaunch :
+					task.TaskClass.Equals("filelauncher") ? ConfigurableOptions.FileLaunch :
+					task.TaskClass.Equals("openwebpage") ? ConfigurableOptions.WebLaunch : ConfigurableOptions.None;
 			}
 			else
 			{

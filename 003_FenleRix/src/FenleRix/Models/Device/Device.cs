@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using FenleRix.Models.Device.Features;
-using Taiho.Core;
 using Feature = FenleRix.Models.Device.Features.Feature;
 
 namespace FenleRix.Models.Device

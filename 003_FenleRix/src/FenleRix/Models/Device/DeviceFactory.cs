@@ -4,14 +4,7 @@ using System.Xml.Serialization;
 using Calbelia;
 
 using FenleRix.Models;
-using FenleRix.Models.Device.Manager;
-using FenleRix.Models.Device.Battery;
-using FenleRix.Models.Device.FirmwareUpdate;
 using FenleRix.Models.Device.Gestures;
-using FenleRix.Models.Device.ButtonActions;
-using FenleRix.Models.Device.OnScreenControls;
-using FenleRix.Models.Device.MetaSettings;
-using FenleRix.Models.BrandedSettings;
 
 namespace FenleRix.Models.Device
 {

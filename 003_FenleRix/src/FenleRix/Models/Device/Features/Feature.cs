@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using FenleRix.Models.Device.Gestures;
 using FenleRix.Models.Assignments;
-using FenleRix.Models.Device.Commands;
 
 namespace FenleRix.Models.Device.Features
 {
