@@ -89,7 +89,6 @@ namespace FenleRix
 
 			UnhookWindowsHookEx(_keyHook);
 			_keyHook = IntPtr.Zero;
-			_keyHookProc = null;
 		}
 
 		private static bool IsKeyDown(int vKey)
