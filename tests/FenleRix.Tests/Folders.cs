@@ -18,6 +18,8 @@ namespace FenleRix.Tests
 
         public static readonly string Output = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\');
 
+        private readonly string _userRoot = Path.Combine(Path.GetTempPath(), "fenlerix-" + Guid.NewGuid().ToString("N"));
+
         public FoldersFixture()
         {
             SystemFolder = SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.AppSystemSettings);
@@ -34,7 +36,7 @@ namespace FenleRix.Tests
         /// <summary>Points the per-user folder at a new, empty directory and returns it.</summary>
         public string NewUserFolder()
         {
-            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Path.GetTempPath(), "fenlerix-" + Guid.NewGuid().ToString("N")));
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(_userRoot, Guid.NewGuid().ToString("N")));
             return SpecialFolder.GetFolderPath(SpecialFolder.SpecialFolderId.AppUserSettings);
         }
 
@@ -42,6 +44,10 @@ namespace FenleRix.Tests
         {
             Registry.LocalMachine.DeleteSubKeyTree(InstallKey, false);
             Directory.Delete(SystemFolder, true);
+            if (Directory.Exists(_userRoot))
+            {
+                Directory.Delete(_userRoot, true);
+            }
         }
 
         private static void CopyTree(string from, string to)
