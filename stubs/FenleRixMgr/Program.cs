@@ -3,7 +3,9 @@
  * here. It registers a hidden window of the class that TaihoCore looks for and answers the UI's
  * window messages in the formats TaihoCore.WindowProc decodes (high word << 16 | low word). It
  * reports device 0x4032 and the generic device 0x4024 of the data files, or the hex ids given on
- * its command line, all connected, with a steady battery. Only one core runs at a time.
+ * its command line, all connected, with a steady battery. With /pending on its command line it
+ * starts with update packages pending, until the UI installs or skips them. Only one core runs at a
+ * time.
  */
 using System;
 using System.Collections.Generic;
@@ -33,9 +35,11 @@ namespace FenleRixMgr
         private const uint CHECK_SOFTWARE_UPDATE = 0x800E;
         private const uint SOFTWARE_UPDATE_RESULT = 0x800F;
 
-        // SoftwareId.ExistingPackages, and the SoftwareUpdateResult values this core answers with.
+        // SoftwareId.ExistingPackages and FullSoftware, and the SoftwareUpdateResult values this core answers with.
         private const int EXISTING_PACKAGES = 5;
+        private const int FULL_SOFTWARE = 6;
         private const int NO_UPDATE_AVAILABLE = 0;
+        private const int READY_FOR_INSTALLATION = 8;
         private const int NONE_READY_FOR_INSTALLATION = 9;
         private const int PENDING_UPDATES_INSTALL_COMPLETE = 10;
         private const int PENDING_UPDATES_SKIPPED = 12;
@@ -106,6 +110,7 @@ namespace FenleRixMgr
 
         private static readonly List<ushort> Devices = new List<ushort>();
         private static IntPtr _uiWindow = IntPtr.Zero;
+        private static bool _pending;
         // Kept referenced for as long as the window class is registered.
         private static WndProc _wndProc;
 
@@ -122,6 +127,11 @@ namespace FenleRixMgr
 
                 foreach (string arg in args)
                 {
+                    if (string.Equals(arg, "/pending", StringComparison.OrdinalIgnoreCase))
+                    {
+                        _pending = true;
+                        continue;
+                    }
                     string hex = arg.StartsWith("0x", StringComparison.OrdinalIgnoreCase) ? arg.Substring(2) : arg;
                     Devices.Add(ushort.Parse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture));
                 }
@@ -197,12 +207,14 @@ namespace FenleRixMgr
                 case CHECK_SOFTWARE_UPDATE:
                     int softwareId = (int)((long)lParam & 0xFFFF);
                     int deviceId = request;
-                    int result = NO_UPDATE_AVAILABLE;
+                    int result = _pending && FULL_SOFTWARE == softwareId ? READY_FOR_INSTALLATION : NO_UPDATE_AVAILABLE;
                     if (EXISTING_PACKAGES == softwareId)
                     {
-                        // wParam 0, 1 and 2 ask to check, install and skip the pending packages.
+                        // wParam 0, 1 and 2 ask to check, install and skip the pending packages; the last two leave none pending.
                         result = 1 == request ? PENDING_UPDATES_INSTALL_COMPLETE :
-                            2 == request ? PENDING_UPDATES_SKIPPED : NONE_READY_FOR_INSTALLATION;
+                            2 == request ? PENDING_UPDATES_SKIPPED :
+                            _pending ? READY_FOR_INSTALLATION : NONE_READY_FOR_INSTALLATION;
+                        _pending &= 0 == request;
                         deviceId = 0;
                     }
                     PostToUi(SOFTWARE_UPDATE_RESULT, Words(deviceId, 0), Words(softwareId, result));
