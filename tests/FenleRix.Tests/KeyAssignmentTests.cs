@@ -64,6 +64,10 @@ namespace FenleRix.Tests
 
             var defaults = saved.DefaultDevice.Features.Single(f => f.FeatureId == 0x1b04).ControlIds.Single(c => c.Id == 0xc1).Task;
             Assert.Equal(0x0002, defaults.TaskId);
+
+            // An id below 0x1000 is read back from the four-digit folder that saving writes.
+            Assert.True(DeviceFactory.SerializeDevice(new Device { DeviceId = 0xfa, DeviceName = "Small" }));
+            Assert.Equal("Small", DeviceFactory.CreateDevice(0xfa).DeviceName);
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Calbelia
 
         public override string ToString()
         {
-            return Value.ToString();
+            return string.Format("{0}", Value);
         }
 
         #endregion

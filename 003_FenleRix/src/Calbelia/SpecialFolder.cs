@@ -37,6 +37,7 @@ namespace Calbelia
                             folderPath = (string)key.GetValue("InstallLocation");
                         }
                         catch { }
+                        key.Close();
                     }
                     break;
 

@@ -134,7 +134,10 @@ namespace FenleRix
 			}
 
 			if (null != localized)
+			{
 				stringResources = ModelFactory<StringDictionary>.CreateModel(localized.Stream);
+				localized.Stream.Dispose();
+			}
 
 			if (null != stringResources)
 			{
@@ -410,8 +413,9 @@ namespace FenleRix
 			// If we're waiting to load this device, then, load it now
 			if (_loadWaitDevId > 0)
 			{
-				ShowDevice(_loadWaitDevId);
+				ushort waitDevId = _loadWaitDevId;
 				_loadWaitDevId = 0;
+				ShowDevice(waitDevId);
 			}
 
 			// Make sure load is complete (the UI is updated)
@@ -1179,7 +1183,7 @@ namespace FenleRix
 		}
 		
 		// Provide CLR event wrapper for routed event
-		public event ConnectivityStatusEventHandler DeviceArrived
+		public event DeviceArrivedEventHandler DeviceArrived
 		{
 			add { AddHandler(DeviceArrivedEvent, value); }
 			remove { RemoveHandler(DeviceArrivedEvent, value); }

@@ -139,9 +139,8 @@ namespace FenleRix.Controls
                 break;
             }
 
-            if (fullTasklist == null) { return; }
-
-            foreach (var ft in fullTasklist.Tasks)
+            // A tasklist without a full list still selects the current task and shows the popup
+            foreach (var ft in fullTasklist != null ? fullTasklist.Tasks : new List<Task>())
             {
                 foreach (var ta in _parentView.CoreWindow.CoreModel.Defaults.Tasks)
                 {
@@ -160,6 +159,8 @@ namespace FenleRix.Controls
                 }
             }
 
+            // Selecting nothing raises no SelectionChanged to clear the flag
+            _isInitializing = null != current;
             HandlerOptionsList.SelectedItem = current;
             UpdateConfigurableAreas(current);
        }

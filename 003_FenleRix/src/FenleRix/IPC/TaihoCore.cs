@@ -41,7 +41,7 @@ namespace FenleRix.IPC
                 _TaihoCoreWindowHandle = FindTaihoCoreWindow();
                 if (processStarted)
                 {
-                    for (var i = 0; i < 10 && _TaihoCoreWindowHandle == IntPtr.Zero; ++i)
+                    for (var i = 0; i < 500 && _TaihoCoreWindowHandle == IntPtr.Zero; ++i)
                     {
                         Thread.Sleep(10);
                         _TaihoCoreWindowHandle = FindTaihoCoreWindow();

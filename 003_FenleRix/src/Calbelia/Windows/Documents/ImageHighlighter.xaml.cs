@@ -30,6 +30,11 @@ namespace Calbelia.Windows.Documents
         /// </summary>
         private readonly Dictionary<IDrawable, Adorner> _adorners = new Dictionary<IDrawable, Adorner>();
 
+        /// <summary>
+        /// The window whose handlers OnLoaded added, so OnUnloaded can remove them.
+        /// </summary>
+        private Window _window;
+
         public static readonly DependencyProperty SourceProperty = DependencyProperty.RegisterAttached("Source",
           typeof(ImageSource), typeof(ImageHighlighter), new UIPropertyMetadata(null, OnSourceChanged));
 
@@ -48,6 +53,7 @@ namespace Calbelia.Windows.Documents
                 return;
 
             Loaded += OnLoaded;
+            Unloaded += OnUnloaded;
         }
 
         #endregion
@@ -129,23 +135,42 @@ namespace Calbelia.Windows.Documents
         /// <summary>
         /// The handlers go on the window, so moves and releases anywhere in it are seen, and
         /// positions are converted to AdornedContainer coordinates to match the adorners.
-        /// Refresh(true) skips Clear because nothing exists yet. The window's Loaded and this
+        /// Refresh skips Clear while nothing exists yet. The window's Loaded and this
         /// control's SizeChanged rebuild the rectangles so they follow the final layout.
+        /// OnUnloaded removes every handler added here, so loading again adds each only once.
         /// </summary>
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            var window = Window.GetWindow(this);
+            var window = _window = Window.GetWindow(this);
 
-            Refresh(true);
+            Refresh(_adorners.Count == 0);
 
             if (window != null)
             {
                 window.MouseMove += OnMouseMove;
                 window.MouseUp += OnMouseUp;
-                window.Loaded += (sender_, e_) => Refresh(false);
+                window.Loaded += OnLayoutChanged;
             }
 
-            this.SizeChanged += (sender_, e_) => Refresh(false);
+            this.SizeChanged += OnLayoutChanged;
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            if (_window != null)
+            {
+                _window.MouseMove -= OnMouseMove;
+                _window.MouseUp -= OnMouseUp;
+                _window.Loaded -= OnLayoutChanged;
+                _window = null;
+            }
+
+            this.SizeChanged -= OnLayoutChanged;
+        }
+
+        private void OnLayoutChanged(object sender, RoutedEventArgs e)
+        {
+            Refresh(false);
         }
 
         private void OnMouseMove(object sender, MouseEventArgs e)
@@ -185,8 +210,9 @@ namespace Calbelia.Windows.Documents
 
             // A rectangle is reported only if the last move highlighted it and the release point
             // is still inside it. Overlapping rectangles that both match each raise the event
-            // once.
-            foreach (var drawable in _adorners.Keys)
+            // once. A handler may replace Drawables, which rebuilds _adorners, so a copy of its keys
+            // is walked.
+            foreach (var drawable in new List<IDrawable>(_adorners.Keys))
             {
                 if (drawable.IsHighlighted && drawable is DrawableRect)
                 {

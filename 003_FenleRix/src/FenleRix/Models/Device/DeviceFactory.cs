@@ -12,7 +12,7 @@ namespace FenleRix.Models.Device
     {
         public static Device CreateDevice(ushort deviceId, bool onlyDefaults = false)
         {
-            var relativePath = string.Format(@"devices\{0:x}\{1:x}", deviceId, deviceId);
+            var relativePath = string.Format(@"devices\{0:x4}\{1:x4}", deviceId, deviceId);
             Device device = null;
             if (onlyDefaults == false)
             {
