@@ -206,7 +206,7 @@ namespace FenleRix.Views
 
       string[] cultureParts = resCulture.Split(new char[] { '-' });
       string shortCulture = cultureParts[0].ToLowerInvariant();
-      string regionCulture = cultureParts[1].ToLowerInvariant();
+      string regionCulture = cultureParts.Length > 1 ? cultureParts[1].ToLowerInvariant() : string.Empty;
       
       StringDictionary controlStrings = null;
       
