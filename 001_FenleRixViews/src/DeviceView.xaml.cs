@@ -518,6 +518,7 @@ namespace FenleRix.Views
             {
                 return;
             }
+            _isVideoLoading = true;
             MainWindow.LoadVideoDelegate loadVideo = new MainWindow.LoadVideoDelegate(LoadVideoAsync);
             loadVideo.BeginInvoke(CoreWindow.Actual, DEVICE_ID, null, null);
         }
@@ -562,7 +563,7 @@ namespace FenleRix.Views
             {
                 Dispatcher.BeginInvoke(new Action(() => TryBeginStoryboard(YourDevicesButton, "FadeInStoryboard")), DispatcherPriority.ContextIdle);
             }
-            if (CoreWindow.Actual.DeviceStatusCollection.Count < 1 && YourDevicesButton.Visibility == Visibility.Visible)
+            if (CoreWindow.Actual.DeviceStatusCollection.Count < 2 && YourDevicesButton.Visibility == Visibility.Visible)
             {
                 Dispatcher.BeginInvoke(new Action(() => TryBeginStoryboard(YourDevicesButton, "FadeOutStoryboard")), DispatcherPriority.ContextIdle);
             }

@@ -355,7 +355,7 @@ namespace FenleRix.Views
 									showDevButton.Begin();
 								}
 							}));
-						}else if (CoreWindow.Actual.DeviceStatusCollection.Count < 1 && (Visibility.Visible == YourDevicesButton.Visibility))
+						}else if (CoreWindow.Actual.DeviceStatusCollection.Count < 2 && (Visibility.Visible == YourDevicesButton.Visibility))
 						{
 							Dispatcher.BeginInvoke(
 							DispatcherPriority.ContextIdle,
