@@ -102,8 +102,8 @@ namespace FenleRix.Tests
         {
             var views = new Dictionary<ushort, string>
             {
-                { 0x4032, Path.Combine(Repository, "001_FenleRixViews", "src", "DeviceView.xaml") },
-                { 0x4024, Path.Combine(Repository, "002_FenleRixViews", "src", "DeviceView.xaml") }
+                { 0x4032, Path.Combine(Repository, "src", "Views", "4032", "DeviceView.xaml") },
+                { 0x4024, Path.Combine(Repository, "src", "Views", "GenericKeyboard", "DeviceView.xaml") }
             };
             foreach (var view in views)
             {
