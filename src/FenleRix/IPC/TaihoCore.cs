@@ -56,70 +56,70 @@ namespace FenleRix.IPC
         {
             TaihoCore.StartTaihoCore();
             var ptr = uiWindowHandle != null ? uiWindowHandle.Value : ((MainWindow)Application.Current.MainWindow).WindowHandle;
-            Interop.PostMessage(_TaihoCoreWindowHandle, 0x8009, ptr, IntPtr.Zero);
+            Interop.PostMessage(_TaihoCoreWindowHandle, (uint)WindowMessages.LDEVICEMGR_UI_HWND_SET, ptr, IntPtr.Zero);
         }
 
         public static void SendLDeviceManagerUpdateCheck()
         {
-            PostMessageToTaihoCoreWindow(0x800E, IntPtr.Zero, (IntPtr)0);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, IntPtr.Zero, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.Software);
         }
 
         public static void SendFullSoftwareUpdateCheck()
         {
-            PostMessageToTaihoCoreWindow(0x800E, IntPtr.Zero, (IntPtr)6);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, IntPtr.Zero, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.FullSoftware);
         }
 
         public static void SendPendingUpdatesAvailableCheck()
         {
-            PostMessageToTaihoCoreWindow(0x800E, IntPtr.Zero, (IntPtr)5);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, IntPtr.Zero, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.ExistingPackages);
         }
 
         public static void SendInstallPendingUpdates()
         {
-            PostMessageToTaihoCoreWindow(0x800E, (IntPtr)1, (IntPtr)5);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, (IntPtr)1, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.ExistingPackages);
         }
 
         public static void SendSkipAvailablePendingUpdates()
         {
-            PostMessageToTaihoCoreWindow(0x800E, (IntPtr)2, (IntPtr)5);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, (IntPtr)2, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.ExistingPackages);
         }
 
         public static void SendBatteryStatusQuery(ushort deviceId)
         {
             var wParam = new DeviceId(deviceId).WParam;
-            PostMessageToTaihoCoreWindow(0x8007, wParam, IntPtr.Zero);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_QUERY_BATTERY_STATUS, wParam, IntPtr.Zero);
         }
 
         public static void SendDeviceFirmwareVersionQuery(ushort deviceId)
         {
             var wParam = new DeviceId(deviceId).WParam;
-            PostMessageToTaihoCoreWindow(0x800C, wParam, IntPtr.Zero);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_QUERY_FIRMWARE_VERSION, wParam, IntPtr.Zero);
         }
 
         public static void SendDeviceFirmwareUpdateCheck(ushort deviceId)
         {
-            PostMessageToTaihoCoreWindow(0x800E, new DeviceId(deviceId).WParam, (IntPtr)1);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, new DeviceId(deviceId).WParam, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.DeviceFirmware);
         }
 
         public static void SendDeviceVideoUpdateCheck(ushort deviceId)
         {
-            PostMessageToTaihoCoreWindow(0x800E, new DeviceId(deviceId).WParam, (IntPtr)2);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CHECK_SOFTWARE_UPDATE, new DeviceId(deviceId).WParam, (IntPtr)(int)CheckSoftwareUpdate.SoftwareId.DeviceVideo);
         }
 
         public static void SendEnumerateDevices()
         {
-            PostMessageToTaihoCoreWindow(0x8003, IntPtr.Zero, IntPtr.Zero);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_ENUMERATE_DEVICES, IntPtr.Zero, IntPtr.Zero);
         }
 
         public static void SendGlobalSettingsChange()
         {
-            PostMessageToTaihoCoreWindow(0x8006, IntPtr.Zero, IntPtr.Zero);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CORE_SETTINGS_UPDATED, IntPtr.Zero, IntPtr.Zero);
         }
 
         public static void SendRestoreDefaults(ushort deviceId)
         {
             var wParam = new DeviceId(deviceId).WParam;
-            PostMessageToTaihoCoreWindow(0x8006, wParam, IntPtr.Zero);
+            PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CORE_SETTINGS_UPDATED, wParam, IntPtr.Zero);
         }
 
         public static bool SendFeatureSettingsChange(ushort deviceId, ushort featureId, ushort featureHint)
@@ -129,7 +129,7 @@ namespace FenleRix.IPC
                 var wParam = new DeviceId(deviceId).WParam;
                 var lParam = (IntPtr)(featureId + (featureHint << 16));
 
-                PostMessageToTaihoCoreWindow(0x8006, wParam, lParam);
+                PostMessageToTaihoCoreWindow((uint)WindowMessages.LDEVICEMGR_CORE_SETTINGS_UPDATED, wParam, lParam);
             }
             return true;
         }
@@ -183,41 +183,41 @@ namespace FenleRix.IPC
 
         public static IntPtr WindowProc(IntPtr hwnd, Int32 msg, IntPtr wParam, IntPtr lParam)
         {
-            if ((UInt32)(msg) == 0x800A)
+            if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_UI_HWND_ACK)
             {
                 TaihoCore.OnUiWindowHandleAck(wParam);
             }
-            else if ((UInt32)(msg) == 0x8008)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_BATTERY_STATUS)
             {
                 TaihoCore.OnBatteryStatus(new DeviceId(wParam), new BatteryInfo(lParam));
             }
-            else if ((UInt32)(msg) == 0x800B)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_CONNECTION_STATUS)
             {
-                var connectionStatus = (lParam == IntPtr.Zero ? false : true);
+                var connectionStatus = lParam != IntPtr.Zero;
                 TaihoCore.OnConnectionStatus(new DeviceId(wParam), connectionStatus);
             }
-            else if ((UInt32)(msg) == (0x0001 + 0x8000))
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_DEVICE_ARRIVAL)
             {
-                var connectionStatus = ((((int)wParam & 0xffff0000) >> 16) == 0 ? false : true);
+                var connectionStatus = (((int)wParam & 0xffff0000) >> 16) != 0;
                 TaihoCore.OnDeviceArrival(new DeviceId(wParam), connectionStatus, new BatteryInfo(lParam));
             }
-            else if ((UInt32)(msg) == (0x0002 + 0x8000))
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_DEVICE_REMOVAL)
             {
                 TaihoCore.OnDeviceRemoval(new DeviceId(wParam));
             }
-            else if ((UInt32)(msg) == 0x800D)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_FIRMWARE_VERSION)
             {
                 TaihoCore.OnDeviceFirmwareVersion(new DeviceId(wParam), new FirmwareVersion(wParam, lParam));
             }
-            else if ((UInt32)(msg) == 0x8004)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_ENUMERATE_DEVICES_BEGIN)
             {
                 TaihoCore.OnEnumerateDevicesBegin();
             }
-            else if ((UInt32)(msg) == 0x8005)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_ENUMERATE_DEVICES_END)
             {
                 TaihoCore.OnEnumerateDevicesEnd();
             }
-            else if ((UInt32)(msg) == 0x800F)
+            else if ((WindowMessages)msg == WindowMessages.LDEVICEMGR_SOFTWARE_UPDATE_RESULT)
             {
                 var h = new Dword(lParam);
                 var l = new Dword(wParam);
