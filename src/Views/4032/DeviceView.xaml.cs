@@ -353,7 +353,7 @@ namespace FenleRix.Views
 
         private void FadeIn()
         {
-            string urlBase = ((FrameworkElement)CoreWindow.Actual).TryFindResource("UrlBase") as string;
+            string urlBase = CoreWindow.Actual.TryFindResource("UrlBase") as string;
             if (urlBase != null)
             {
                 string deviceUrl = TryFindResource("URL:Device") as string;

@@ -28,6 +28,10 @@ namespace FenleRix.Views
 	
 	public partial class DeviceView : UserControl, IDeviceUI
 	{
+		private const ushort FEATURE_REPROG_KEYS = 0x1B04;
+		private const ushort FEATURE_FN_INVERSION = 0x40A2;
+		private const ushort FEATURE_DISABLE_KEYS = 0x4521;
+
 		#region Dependency Properties
 		
 		public static readonly DependencyProperty PointClickOptionsProperty = DependencyProperty.Register("PointClickOptions", typeof(ObservableCollection<IGestureOption>), typeof(DeviceView));
@@ -297,7 +301,7 @@ namespace FenleRix.Views
 		{
 			foreach (Feature feature in DeviceModel.Device.Features)
 			{
-				if (16546 == feature.FeatureId)
+				if (FEATURE_FN_INVERSION == feature.FeatureId)
 				{
 					foreach (Parameter parameter in feature.Parameters)
 					{
@@ -314,25 +318,25 @@ namespace FenleRix.Views
 		{
 			foreach (Feature feature in DeviceModel.Device.Features)
 			{
-				if (17697 == feature.FeatureId)
+				if (FEATURE_DISABLE_KEYS == feature.FeatureId)
 				{
 					foreach (Parameter parameter in feature.Parameters)
 					{
 						if (parameter.Name.Equals("winKey"))
 						{
-							IsKeyWinDisabled = parameter.Value.Equals("1") ? true : false;
+							IsKeyWinDisabled = parameter.Value.Equals("1");
 						}
 						else if (parameter.Name.Equals("insertKey"))
 						{
-							IsKeyInsertDisabled = parameter.Value.Equals("1") ? true : false;
+							IsKeyInsertDisabled = parameter.Value.Equals("1");
 						}
 						else if (parameter.Name.Equals("scrollLockKey"))
 						{
-							IsKeyScrollDisabled = parameter.Value.Equals("1") ? true : false;
+							IsKeyScrollDisabled = parameter.Value.Equals("1");
 						}
 						else if (parameter.Name.Equals("capsLockKey"))
 						{
-							IsKeyCapsDisabled = parameter.Value.Equals("1") ? true : false;
+							IsKeyCapsDisabled = parameter.Value.Equals("1");
 						}
 					}
 				}
@@ -505,11 +509,11 @@ namespace FenleRix.Views
 			}
 
 			// show options
-			_keyOpts = new KeyHandlerOptionsControl(this, (FrameworkElement)sender, 6916);
+			_keyOpts = new KeyHandlerOptionsControl(this, (FrameworkElement)sender, FEATURE_REPROG_KEYS);
 			Panel.SetZIndex(_keyOpts, 150);
 			_activeKey = (ZoomButton)sender;
-			((ToggleButton)_activeKey).IsChecked = true;
-			((UIElement)_activeKey).IsEnabled = true;
+			_activeKey.IsChecked = true;
+			_activeKey.IsEnabled = true;
 
 			KeyboardTabContent.Children.Add(_keyOpts);
 
@@ -528,7 +532,7 @@ namespace FenleRix.Views
 
 				// hide options
 				KeyboardTabContent.Children.Remove(_keyOpts);
-				((ToggleButton)_activeKey).IsChecked = false;
+				_activeKey.IsChecked = false;
 				_activeKey = null;
 				_keyOpts.CleanUp();
 				_keyOpts = null;
@@ -546,7 +550,7 @@ namespace FenleRix.Views
 		
 		private void ZoomButton_MouseEnter(object sender, MouseEventArgs e)
 		{
-			_keyPointer = new KeyFunctionPointerControl(this, (FrameworkElement)sender, 6916);
+			_keyPointer = new KeyFunctionPointerControl(this, (FrameworkElement)sender, FEATURE_REPROG_KEYS);
 			Panel.SetZIndex(_keyPointer, 200);
 			KeyboardTabContent.Children.Add(_keyPointer);
 		}
@@ -590,7 +594,7 @@ namespace FenleRix.Views
 			}
 			foreach (Feature feature in DeviceModel.Device.Features)
 			{
-				if (16546 == feature.FeatureId)
+				if (FEATURE_FN_INVERSION == feature.FeatureId)
 				{
 					foreach (Parameter parameter in feature.Parameters)
 					{
@@ -602,7 +606,7 @@ namespace FenleRix.Views
 				}
 			}
 			DeviceFactory.SerializeDevice(DeviceModel.Device);
-			TaihoCore.SendFeatureSettingsChange(DeviceId, 16546, 0);
+			TaihoCore.SendFeatureSettingsChange(DeviceId, FEATURE_FN_INVERSION, 0);
 		}
 
 		private void DisableKey_Changed(object sender, RoutedEventArgs e)
@@ -614,7 +618,7 @@ namespace FenleRix.Views
 				var v = checkBox.IsChecked.Value ? "1" : "0";
 				foreach (Feature feature in DeviceModel.Device.Features)
 				{
-					if (17697 == feature.FeatureId)
+					if (FEATURE_DISABLE_KEYS == feature.FeatureId)
 					{
 						foreach (Parameter parameter in feature.Parameters)
 						{
@@ -622,7 +626,7 @@ namespace FenleRix.Views
 							{
 								parameter.Value = v;
 								DeviceFactory.SerializeDevice(DeviceModel.Device);
-								TaihoCore.SendFeatureSettingsChange(DeviceId, 17697, (ushort)(checkBox.IsChecked.Value ? 1 : 0));
+								TaihoCore.SendFeatureSettingsChange(DeviceId, FEATURE_DISABLE_KEYS, (ushort)(checkBox.IsChecked.Value ? 1 : 0));
 							}
 						}
 					}
