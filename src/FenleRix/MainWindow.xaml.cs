@@ -282,13 +282,13 @@ namespace FenleRix
 			ShowModal(ModalTypes.LaterInstallUpdates, TryFindResource("Modal:InstallUpdates") as string);
 		}
 
-		private void LoadDevice(ushort p)
+		private void LoadDevice(ushort devId)
 		{
 			// Find the device
 			DeviceStatus deviceStatus = null;
 			foreach (DeviceStatus cur in DeviceStatusCollection)
 			{
-				if (cur.DeviceId == p)
+				if (cur.DeviceId == devId)
 				{
 					deviceStatus = cur;
 					break;
@@ -306,8 +306,8 @@ namespace FenleRix
 
 			// Next, layer in the appropriate device instance...
 			// Kickoff our async call to load the device library
-			LoadDeviceDelegate loadDeviceDeleValue = new LoadDeviceDelegate(LoadDeviceAsync);
-			loadDeviceDeleValue.BeginInvoke(this, p, null, null);
+			LoadDeviceDelegate loadDeviceDelegate = new LoadDeviceDelegate(LoadDeviceAsync);
+			loadDeviceDelegate.BeginInvoke(this, devId, null, null);
 		}
 
         private void LoadDeviceAsync(MainWindow parent, ushort devId)
@@ -930,9 +930,9 @@ namespace FenleRix
 				return;
 
 			// Fade out the device list
-			Storyboard devListFadeION = DeviceListGrid.TryFindResource("FadeOutStoryboard") as Storyboard;
-			if (devListFadeION != null)
-				devListFadeION.Begin();
+			Storyboard devListFadeOut = DeviceListGrid.TryFindResource("FadeOutStoryboard") as Storyboard;
+			if (devListFadeOut != null)
+				devListFadeOut.Begin();
 
 			// Show the device
 			ShowDevice(device.DeviceId);
@@ -1162,9 +1162,9 @@ namespace FenleRix
 				if (System.Windows.Visibility.Visible == NoDevicesPanel.Visibility)
 				{
 					// Fade out the device list
-					Storyboard devListFadeION = DeviceListGrid.TryFindResource("FadeOutStoryboard") as Storyboard;
-					if (devListFadeION != null)
-						devListFadeION.Begin();
+					Storyboard devListFadeOut = DeviceListGrid.TryFindResource("FadeOutStoryboard") as Storyboard;
+					if (devListFadeOut != null)
+						devListFadeOut.Begin();
 
 					// Show the device
 					ShowDevice(deviceStatus.DeviceId);

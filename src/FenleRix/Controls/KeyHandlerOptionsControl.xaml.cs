@@ -476,7 +476,7 @@ namespace FenleRix.Controls
 
             BlurElement(KeystrokeTextbox);
 
-            var o = new TaskParams
+            var tp = new TaskParams
             {
                 VirtualKey = KeyInterop.VirtualKeyFromKey(e.Key),
                 Configure  = true,
@@ -487,7 +487,7 @@ namespace FenleRix.Controls
             };
 
             var conv = new TaskParamKeystrokeToStringConverter();
-            KeystrokeTextbox.Text = (string)conv.Convert(o, typeof(string), TryFindResource("TaskSelect:KeystrokeBlank") as string, null);
+            KeystrokeTextbox.Text = (string)conv.Convert(tp, typeof(string), TryFindResource("TaskSelect:KeystrokeBlank") as string, null);
 
             var hOption = HandlerOptionsList.SelectedItem as HandlerOption;
             if (hOption == null || _curControl == null) { return; }
@@ -498,7 +498,7 @@ namespace FenleRix.Controls
                 TaskId        = hOption.AssociatedTask.TaskId,
                 TaskClass     = hOption.AssociatedTask.TaskClass,
                 TaskHandler   = hOption.AssociatedTask.TaskHandler,
-                TaskParameters= o
+                TaskParameters= tp
             };
             _curControl.Task = ta;
 
@@ -520,7 +520,7 @@ namespace FenleRix.Controls
 
             BlurElement(KeystrokeTextbox);
 
-            var o = new TaskParams
+            var tp = new TaskParams
             {
                 VirtualKey = vkCode,
                 Configure = true,
@@ -531,7 +531,7 @@ namespace FenleRix.Controls
             };
 
             var conv = new TaskParamKeystrokeToStringConverter();
-            KeystrokeTextbox.Text = (string)conv.Convert(o, typeof(string), TryFindResource("TaskSelect:KeystrokeBlank") as string, null);
+            KeystrokeTextbox.Text = (string)conv.Convert(tp, typeof(string), TryFindResource("TaskSelect:KeystrokeBlank") as string, null);
 
             var hOption = HandlerOptionsList.SelectedItem as HandlerOption;
             if (hOption == null || _curControl == null) { return; }
@@ -542,7 +542,7 @@ namespace FenleRix.Controls
                 TaskId = hOption.AssociatedTask.TaskId,
                 TaskClass = hOption.AssociatedTask.TaskClass,
                 TaskHandler = hOption.AssociatedTask.TaskHandler,
-                TaskParameters = o
+                TaskParameters = tp
             };
             _curControl.Task = ta;
 

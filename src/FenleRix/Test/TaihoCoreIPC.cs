@@ -31,7 +31,7 @@ namespace FenleRix.Test
       PostMessage(hWnd, TaihoCoreConstants.TAIHO_CORE_UPDATED_GESTURE_ACTIVITY_APP_SWITCH, new IntPtr(enabledValue), IntPtr.Zero);
     }
 
-    public static void GestureShowHidDesktopUpdated(bool enabled)
+    public static void GestureShowHideDesktopUpdated(bool enabled)
     {
       IntPtr hWnd = FindTaihoCoreWindow();
 

@@ -6,11 +6,11 @@ namespace FenleRix.IPC.Types
     {
         public FirmwareVersion(IntPtr wParam, IntPtr lParam)
         {
-            Dword v0 = new Dword(wParam);
-            _fwRevision = v0.HiWord;
-            v0 = new Dword(lParam);
-            _fwVersion = v0.HiWord;
-            _fwBuild = v0.LoWord;
+            Dword dword = new Dword(wParam);
+            _fwRevision = dword.HiWord;
+            dword = new Dword(lParam);
+            _fwVersion = dword.HiWord;
+            _fwBuild = dword.LoWord;
         }
 
         public string Value

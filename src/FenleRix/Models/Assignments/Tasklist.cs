@@ -114,7 +114,7 @@ namespace FenleRix.Models.Assignments
         public int? VirtualKey { get; set; }
 
         [XmlAttribute("vkey")]
-        public string VirtualKeyAsNullableBoolean
+        public string VirtualKeyAsNullableInteger
         {
             get { return VirtualKey == null ? null : String.Format("{0}", VirtualKey.GetValueOrDefault()); }
             set { VirtualKey = value == null ? null : (int?)(int.Parse(value, System.Globalization.NumberStyles.Integer)); }
