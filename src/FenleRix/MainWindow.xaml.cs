@@ -114,20 +114,14 @@ namespace FenleRix
 			{
 				localized = Application.GetResourceStream(new Uri(string.Format("/Resources/Strings/{0}/Strings.xml", culture.FullNameCode), UriKind.Relative));
 			}
-			catch (Exception e0)
+			catch (Exception)
 			{
-				if (e0 == null)
-					localized = null;
-
 				try
 				{
 					localized = Application.GetResourceStream(new Uri(string.Format("/Resources/Strings/{0}/Strings.xml", culture.LanguageCode), UriKind.Relative));
 				}
-				catch (Exception e1)
+				catch (Exception)
 				{
-					if (e1 == null)
-						localized = null;
-
 					// This is our backup load, assumes that this is in resources
 					localized = Application.GetResourceStream(new Uri("/Resources/Strings/en/Strings.xml", UriKind.Relative));
 				}

@@ -115,8 +115,8 @@ namespace FenleRix.Controls
                 foreach (var ta in _parentView.CoreWindow.CoreModel.Defaults.Tasks)
                 {
                     if (ta.TaskId != pt.TaskId || addedIds.Contains(pt.TaskId)) { continue; }
-                    if (ta.MinimumOSVersion != null && osVersion < ta.MinimumOSVersion && ta.MinimumOSVersion != null) { continue; }
-                    if (ta.MaximumOSVersion != null && osVersion > ta.MaximumOSVersion && ta.MaximumOSVersion != null) { continue; }
+                    if (ta.MinimumOSVersion != null && osVersion < ta.MinimumOSVersion) { continue; }
+                    if (ta.MaximumOSVersion != null && osVersion > ta.MaximumOSVersion) { continue; }
 
                     var partialOption = new HandlerOption(ta.TaskId == _curControl.Task.TaskId ? _curControl.Task : ta, _parentView.CoreWindow.CoreModel.Descriptions, false);
                     HandlerOptions.Add(partialOption);
@@ -313,7 +313,7 @@ namespace FenleRix.Controls
         private void BlurElement(FrameworkElement fe)
         {
             var p = fe.Parent as FrameworkElement;
-            while (p != null && p != null && !p.Focusable)
+            while (p != null && !p.Focusable)
             {
                 p = p.Parent as FrameworkElement;
             }
@@ -406,7 +406,7 @@ namespace FenleRix.Controls
 
             UpdateConfigurableAreas(selectedItem);
 
-            LessMoreButton.IsEnabled = !(bool)selectedItem.IsExtra;
+            LessMoreButton.IsEnabled = !selectedItem.IsExtra;
 
             if (_parentView != null && _source != null)
             {

@@ -193,15 +193,14 @@ namespace FenleRix.Controls
 					// Only the exact text "1" enables the option; any other value, such as "0" or
 					// "true", clears the box. A later option with the same name overrides an
 					// earlier one.
-					this.IsAutoUpdateEnabled = option.Value.Equals("1") ? true : false;
+					this.IsAutoUpdateEnabled = option.Value.Equals("1");
 				}
 			}
 		}
 
 		void GlobalOption_Changed(object sender, RoutedEventArgs e)
 		{
-			var coreUiProperty = this.GetValue(CoreUIProperty);
-			var coreUi = coreUiProperty as ICoreUI;
+			var coreUi = this.GetValue(CoreUIProperty) as ICoreUI;
 			if (coreUi == null)
 			{
 				return;
@@ -212,7 +211,7 @@ namespace FenleRix.Controls
 				// The check box Tag holds the option name, here automaticCheckForUpdates, so one
 				// handler can serve any option check box.
 				string tagVal = chkBox.Tag.ToString();
-				bool isChecked = System.Convert.ToBoolean(chkBox.IsChecked.Value);
+				bool isChecked = chkBox.IsChecked.Value;
 				string val = isChecked ? "1" : "0";
 				foreach (FenleRix.Models.Common.Options.UserOption option in coreUi.CoreModel.Options.UserOptions)
 				{
@@ -236,8 +235,7 @@ namespace FenleRix.Controls
 			// Tells the device UI first, if one is attached, then shows the checking status and
 			// asks the core for a full update check; a missing resource leaves the text or brush
 			// null.
-			var deviceUiProperty = this.GetValue(DeviceUIProperty);
-			var deviceUi = deviceUiProperty as IDeviceUI;
+			var deviceUi = this.GetValue(DeviceUIProperty) as IDeviceUI;
 			if (deviceUi != null)
 			{
 				deviceUi.ManualUpdateStarted();

@@ -14,8 +14,7 @@ namespace FenleRix.Util
 	{
 		public static CultureObject GetCultureObject()
 		{
-			CultureObject result = new CultureObject();
-			return result;
+			return new CultureObject();
 		}
 	}
 

@@ -29,7 +29,7 @@ namespace FenleRix.Models.Device.Features
                 // 32-bit pattern.
                 if (s.StartsWith("0x"))
                     s = s.Substring(2, s.Length - 2);
-                FeatureId = Int32.Parse(s, System.Globalization.NumberStyles.HexNumber); ;
+                FeatureId = Int32.Parse(s, System.Globalization.NumberStyles.HexNumber);
             }
         }
 
@@ -59,7 +59,7 @@ namespace FenleRix.Models.Device.Features
                 string s = value;
                 if (s.StartsWith("0x"))
                     s = s.Substring(2, s.Length - 2);
-                Id = Int32.Parse(s, System.Globalization.NumberStyles.HexNumber); ;
+                Id = Int32.Parse(s, System.Globalization.NumberStyles.HexNumber);
             }
         }
         /// <summary>

@@ -88,8 +88,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.CanEnable;
-				if (!value.HasValue)
+				if (!this.CanEnable.HasValue)
 				{
 					return null;
 				}
@@ -99,7 +98,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.CanEnable = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.CanEnable = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -116,8 +115,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.EnableDefault;
-				if (!value.HasValue)
+				if (!this.EnableDefault.HasValue)
 				{
 					return null;
 				}
@@ -127,7 +125,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.EnableDefault = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.EnableDefault = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -144,8 +142,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.CanDivert;
-				if (!value.HasValue)
+				if (!this.CanDivert.HasValue)
 				{
 					return null;
 				}
@@ -155,7 +152,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.CanDivert = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.CanDivert = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -172,8 +169,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.ShowInUI;
-				if (!value.HasValue)
+				if (!this.ShowInUI.HasValue)
 				{
 					return null;
 				}
@@ -183,7 +179,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.ShowInUI = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.ShowInUI = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -200,8 +196,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.UIDefault;
-				if (!value.HasValue)
+				if (!this.UIDefault.HasValue)
 				{
 					return null;
 				}
@@ -211,7 +206,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.UIDefault = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.UIDefault = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -228,8 +223,7 @@ namespace FenleRix.Models.Device.Gestures
 		{
 			get
 			{
-				bool? value = this.Persistent;
-				if (!value.HasValue)
+				if (!this.Persistent.HasValue)
 				{
 					return null;
 				}
@@ -239,7 +233,7 @@ namespace FenleRix.Models.Device.Gestures
 			{
 				if (value != null)
 				{
-					this.Persistent = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+					this.Persistent = value == "1" || 0 == string.Compare(value, "true", true);
 				}
 				else
 				{
@@ -351,8 +345,7 @@ namespace FenleRix.Models.Device.Gestures
         {
             get
             {
-                bool? value = this.Enabled;
-                if (!value.HasValue)
+                if (!this.Enabled.HasValue)
                 {
                     return null;
                 }
@@ -362,7 +355,7 @@ namespace FenleRix.Models.Device.Gestures
             {
                 if (value != null)
                 {
-                    this.Enabled = value == "1" || 0 == string.Compare(value, "true", true) ? true : false;
+                    this.Enabled = value == "1" || 0 == string.Compare(value, "true", true);
                 }
                 else
                 {
