@@ -54,12 +54,12 @@ namespace FenleRix
         break;
 
       case FenleRix.Test.TaihoCoreConstants.LG_DEVICE_ARRIVAL:
-        UInt16 quadId = (UInt16) UInt16.Parse(wParam.ToString("X"), NumberStyles.HexNumber);
-        TaihoDeviceManager.OnDeviceArrival(quadId); ;
+        UInt16 quadId = UInt16.Parse(wParam.ToString("X"), NumberStyles.HexNumber);
+        TaihoDeviceManager.OnDeviceArrival(quadId);
         break;
       
       case FenleRix.Test.TaihoCoreConstants.LG_DEVICE_REMOVAL:
-        UInt16 quadId2 = (UInt16) UInt16.Parse(wParam.ToString("X"), NumberStyles.HexNumber);
+        UInt16 quadId2 = UInt16.Parse(wParam.ToString("X"), NumberStyles.HexNumber);
         TaihoDeviceManager.OnDeviceRemoval(quadId2);
         break;
       }

@@ -23,7 +23,7 @@ namespace FenleRix.Models
                 FileStream stream = null;
                 var xmlFile = string.Format(@"{0}\{1}.xml", basePaths[i], name);
 
-                if (File.Exists(xmlFile) == true)
+                if (File.Exists(xmlFile))
                 {
                     try
                     {
